@@ -12,7 +12,7 @@ using Sellerix.Scheduler.DAL.Models;
 namespace Sellerix.Scheduler.DAL.Repository.NpgsqlEF.Repositories
 {
 	/// <inheritdoc />
-	public class JobRepository : BaseRepository<Job>, IJobRepository
+	public partial class JobRepository : BaseRepository<Job>, IJobRepository
 	{
 		/// <inheritdoc />
 		public bool Any(long id) => QueryInternal(id: id).Any();

@@ -22,7 +22,7 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
             => Add(new NotificationSetting(value));
 
         protected override NotificationSetting CreateDefault(byte key)
-            => Add(new NotificationSetting());
+            => Add(new NotificationSetting { Key = key });
 
         [Obsolete("Please use 'CreateOrUpdateAsync'")]
         public NotificationSetting CreateOrUpdate(byte key, string? value = null)

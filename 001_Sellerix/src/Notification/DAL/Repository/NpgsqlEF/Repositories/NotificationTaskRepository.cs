@@ -10,7 +10,6 @@ using Sellerix.DAL.Repositories.BaseRepositories;
 using Sellerix.DAL.Repositories.DbHelper;
 using Sellerix.Notification.Common.Types;
 using Sellerix.Notification.DAL.Repository.NpgsqlEF.Migrations;
-using Sellerix.Notification.DAL.Repository.NpgsqlEF.Context;
 using Sellerix.Notification.DAL.Repository.Base;
 using Sellerix.Notification.DAL.Models;
 using Sellerix.Common;

@@ -1,0 +1,8 @@
+namespace Sellerix.Notification.Common.Types
+{
+    public enum TaskStatusType
+    {
+        active,
+        close
+    }
+}
