@@ -54,6 +54,11 @@ namespace Npgsql
         protected override XmlReader GetDbInformation(string informationType) => null;
 
         /// <summary>
+        /// A list of values that a query compares with becomes IN (...).
+        /// </summary>
+        public override bool SupportsInExpression() => true;
+
+        /// <summary>
         /// The type with the length of the other, where it has one.
         /// </summary>
         private static TypeUsage WithFacets(PrimitiveType type, TypeUsage other)
