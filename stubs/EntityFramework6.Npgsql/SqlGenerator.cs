@@ -132,7 +132,7 @@ namespace Npgsql
                     return Table(scan.Target) + " AS " + Quote(variable);
                 case DbJoinExpression join:
                     joinVariables.Add(variable);
-                    var kind = join.ExpressionKind == DbExpressionKind.LeftOuterJoin ? " LEFT OUTER JOIN " : join.ExpressionKind == DbExpressionKind.FullOuterJoin ? " FULL OUTER JOIN " : " INNER JOIN ";
+                    var kind = join.ExpressionKind == DbExpressionKind.LeftOuterJoin ? " LEFT OUTER JOIN " : " INNER JOIN ";
                     return From(join.Left) + kind + From(join.Right) + " ON " + Scalar(join.JoinCondition);
                 default:
                     return "(" + Select(input) + ") AS " + Quote(variable);
