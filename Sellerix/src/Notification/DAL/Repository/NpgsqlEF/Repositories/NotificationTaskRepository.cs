@@ -163,10 +163,7 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
 
       if (id != null)
       {
-        // The value is copied into a non-nullable local so the translated comparison is against a
-        // plain column value rather than a nullable parameter.
-        var oldValue = id.Value;
-        query = query.Where(entry => entry.Id == oldValue);
+        query = query.Where(entry => entry.Id == id.Value);
       }
 
       if (statusType != null)
@@ -188,8 +185,7 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
 
       if (senderId != null)
       {
-        var oldValue = senderId.Value;
-        query = query.Where(entry => entry.SenderId == oldValue);
+        query = query.Where(entry => entry.SenderId == senderId.Value);
       }
 
       if (description != null)
@@ -204,8 +200,7 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
 
       if (createAt != null)
       {
-        var oldValue = createAt.Value;
-        query = query.Where(entry => entry.CreateAt == oldValue);
+        query = query.Where(entry => entry.CreateAt == createAt.Value);
       }
 
       if (startAt != null)
@@ -220,8 +215,7 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
 
       if (updateAt != null)
       {
-        var oldValue = updateAt.Value;
-        query = query.Where(entry => entry.UpdateAt == oldValue);
+        query = query.Where(entry => entry.UpdateAt == updateAt.Value);
       }
 
       return query;

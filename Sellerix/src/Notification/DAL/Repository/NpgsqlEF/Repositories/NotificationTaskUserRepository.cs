@@ -117,27 +117,22 @@ namespace Sellerix.Notification.DAL.Repository.NpgsqlEF.Repositories
 
       if (id != null)
       {
-        // Copied into a non-nullable local so the expression compares against a plain value.
-        var oldValue = id.Value;
-        query = query.Where(entry => entry.Id == oldValue);
+        query = query.Where(entry => entry.Id == id.Value);
       }
 
       if (notificationTaskId != null)
       {
-        var oldValue = notificationTaskId.Value;
-        query = query.Where(entry => entry.NotificationTaskId == oldValue);
+        query = query.Where(entry => entry.NotificationTaskId == notificationTaskId.Value);
       }
 
       if (userId != null)
       {
-        var oldValue = userId.Value;
-        query = query.Where(entry => entry.UserId == oldValue);
+        query = query.Where(entry => entry.UserId == userId.Value);
       }
 
       if (type != null)
       {
-        var oldValue = type.Value;
-        query = query.Where(entry => entry.Type == oldValue);
+        query = query.Where(entry => entry.Type == type.Value);
       }
 
       return query;

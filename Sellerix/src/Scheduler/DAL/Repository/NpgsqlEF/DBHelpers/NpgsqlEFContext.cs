@@ -41,7 +41,7 @@ namespace Sellerix.Scheduler.DAL.Repository.NpgsqlEF.DBHelpers
         {
             // Each dictionary key becomes the parameter name; an empty dictionary yields an empty
             // array.
-            return dictionary.Select(x => (object)new NpgsqlParameter(x.Key, x.Value)).ToArray();
+            return dictionary.Select(x => new NpgsqlParameter(x.Key, x.Value)).ToArray();
         }
 
         public static NpgsqlEFContext Create()
